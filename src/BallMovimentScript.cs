@@ -91,8 +91,7 @@ public class BallMovimentScript : MonoBehaviour
 
         tparam = 0;
         route_to_go += 1;
-        // GetNewRoute gives back the route before the newly created one, so this list stays one
-        // route behind the path list.
+        // GetNewRoute gives back the newly created route, chained onto the end of the last one.
         routes.Add(gmscript.GetNewRoute());
         corountineAllowed = true;
      

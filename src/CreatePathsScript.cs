@@ -106,7 +106,6 @@ public class CreatePathsScript : MonoBehaviour
         Vector3 change_position = previous_last_position - current_initial_position;
         current.transform.position += change_position;
 
-        // Returns the route before the new one, not the new one.
-        return previous;
+        return current;
     }
 }
