@@ -27,6 +27,16 @@ public class GameTests
         }
     }
 
+    static string Output(Action run)
+    {
+        TextWriter stdout = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try { run(); }
+        finally { Console.SetOut(stdout); }
+        return output.ToString();
+    }
+
     static Vector2 Position(GameObject go) => go.transform.position;
     static void KeepAway() => Scenes.Player.transform.position = new Vector3(100, 100, 0);
     static void KeepOnBall() => Scenes.Player.transform.position = Scenes.Ball.transform.position + new Vector3(0.5f, 0, 0);
@@ -60,14 +70,10 @@ public class GameTests
     [Fact]
     public void ExitButtonQuitsAndTheHostLoopStops()
     {
-        TextWriter stdout = Console.Out;
-        var output = new StringWriter();
-        Console.SetOut(output);
         Console.SetIn(new StringReader("exit\n0 0 1\n"));
-        try { Program.Main(); }
-        finally { Console.SetOut(stdout); }
+        string output = Output(Program.Main);
         Assert.True(Application.isQuitting);
-        Assert.DoesNotContain("t=", output.ToString());
+        Assert.DoesNotContain("t=", output);
     }
 
     [Fact]
@@ -124,12 +130,8 @@ public class GameTests
         Run(1.5f, KeepAway);
         PlayerCollisionScript coll = Scenes.Player.GetComponent<PlayerCollisionScript>();
         Text label = Scenes.TimeLabel.GetComponent<Text>();
-        TextWriter stdout = Console.Out;
-        var output = new StringWriter();
-        Console.SetOut(output);
-        try { Run(2, KeepOnBall); }
-        finally { Console.SetOut(stdout); }
-        Assert.Single(output.ToString().Split('\n'), l => l.Trim() == "Player: sound plays");
+        string output = Output(() => Run(2, KeepOnBall));
+        Assert.Single(output.Split('\n'), l => l.Trim() == "Player: sound plays");
         Assert.EndsWith("s", label.text);
         Assert.InRange(float.Parse(label.text.TrimEnd('s')), 1.9f, 2f);
         Assert.False(coll.unir);
