@@ -53,7 +53,7 @@ namespace UnityEngine
 
         // The enabled behaviours of the active objects.
         internal static List<T> Live<T>() where T : Behaviour =>
-            objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).Where(b => b.enabled).ToList();
+            objects.SelectMany(o => o.components.OfType<T>()).Where(IsLive).ToList();
 
         static bool IsLive(Behaviour b) => b.enabled && b.gameObject.activeInHierarchy;
 
