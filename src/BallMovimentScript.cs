@@ -71,6 +71,8 @@ public class BallMovimentScript : MonoBehaviour
 
         while (tparam < 1)
         {
+            // Disabling this script does not stop the coroutine, so it waits while the spin moves the ball.
+            if (!enabled) { yield return new WaitForEndOfFrame(); continue; }
             tparam += Time.deltaTime * speed_modifier;
             Vector2 bezierPoint = Vector2.zero;
             int n = positions.Count - 1;

@@ -53,12 +53,12 @@ public class PlayerCollisionScript : MonoBehaviour
     {
         if (other.gameObject.tag == "body")
         {
-            // Holds for the first 2.5 s of contact; time_unindo counts up from 0 toward 2.5 and
-            // stops updating after that.
+            // Holds for the first 2.5 s of contact; time_unindo counts down from 2.5 toward 0, the
+            // time left before joining, and stops updating after that.
             if ((Time.time - start_time_proximidade) < elapsed_time_proximidade)
             {
                 se_unindo = true;
-                time_unindo = Time.time - start_time_proximidade;
+                time_unindo = elapsed_time_proximidade - (Time.time - start_time_proximidade);
             }
 
 

@@ -30,7 +30,7 @@ public class routeScript : MonoBehaviour
         {
             float randX = Random.Range(colliderBounds.min.x, colliderBounds.max.x);
             float randY = Random.Range(colliderBounds.min.y, colliderBounds.max.y);
-            positions.Add(new Vector2(randY, randX));         
+            positions.Add(new Vector2(randX, randY));         
         }
         while (positions.Count < num_pts);
 
@@ -38,7 +38,7 @@ public class routeScript : MonoBehaviour
         {
             GameObject new_pt = new GameObject();
             new_pt.transform.parent = transform;
-            new_pt.transform.localPosition = positions[i];
+            new_pt.transform.position = positions[i];
             new_pt.name = i.ToString();
             ctrl_pts.Add(new_pt.transform);
         }

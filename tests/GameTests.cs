@@ -93,6 +93,16 @@ public class GameTests
         Assert.All(routes, r => Assert.InRange(r.transform.childCount, 2, 5));
         for (int i = 1; i < routes.Count; i++)
             Near(Bezier(routes[i - 1].transform, 0.95f), routes[i].transform.GetChild(0).position);
+        // A route box that is neither square nor at the origin keeps its control points inside it.
+        GameObject route = Scenes.Paths.GetComponent<CreatePathsScript>().route_original;
+        route.transform.position = new Vector3(20, 0, 0);
+        route.GetComponent<BoxCollider2D>().size = new Vector2(8, 2);
+        Transform clone = GameObject.Instantiate(route).transform;
+        for (int i = 0; i < clone.childCount; i++)
+        {
+            Assert.InRange(clone.GetChild(i).position.x, 16, 24);
+            Assert.InRange(clone.GetChild(i).position.y, -1, 1);
+        }
     }
 
     [Fact]
@@ -133,7 +143,7 @@ public class GameTests
         string output = Output(() => Run(2, KeepOnBall));
         Assert.Single(output.Split('\n'), l => l.Trim() == "Player: sound plays");
         Assert.EndsWith("s", label.text);
-        Assert.InRange(float.Parse(label.text.TrimEnd('s')), 1.9f, 2f);
+        Assert.InRange(float.Parse(label.text.TrimEnd('s')), 0.5f, 0.6f);
         Assert.False(coll.unir);
         Run(0.5f, KeepAway);
         Assert.Equal("", label.text);
@@ -174,6 +184,9 @@ public class GameTests
         Assert.Same(Scenes.Player.transform, Scenes.MainCamera.transform.parent);
         Assert.Equal(-10, Scenes.MainCamera.transform.localPosition.z, 3);
         Near(Vector2.zero, Scenes.MainCamera.transform.localPosition);
+        Vector2 after = Position(Scenes.Ball);
+        Run(0.1f, KeepAway);
+        Assert.True(Vector2.Distance(after, Position(Scenes.Ball)) > 0.01f);
         Run(2.4f, KeepOnBall);
         Assert.False(coll.unir);
     }

@@ -43,8 +43,9 @@ namespace UnityEngine
                     Start(b);
                     Send(b, "Update");
                 }
+            // As in Unity, disabling a behaviour leaves its coroutines running.
             foreach (var c in resumed)
-                if (IsLive(c.owner) && !c.routine.MoveNext())
+                if (c.owner.gameObject.activeInHierarchy && !c.routine.MoveNext())
                     coroutines.Remove(c);
             Gizmos.drawn.Clear();
             foreach (MonoBehaviour b in Live<MonoBehaviour>())
