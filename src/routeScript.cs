@@ -9,9 +9,8 @@ public class routeScript : MonoBehaviour
 {
     [SerializeField]
     private List<Transform> ctrl_pts;
-    private Vector2 gizmosPositions;
     public List<Vector2> positions;
-    private BoxCollider2D circle_coll;
+    private BoxCollider2D box_coll;
 
     public Vector2 initial_position;
     public Vector2 last_position;
@@ -24,8 +23,8 @@ public class routeScript : MonoBehaviour
         ctrl_pts = new List<Transform>();
         positions = new List<Vector2>();
 
-        circle_coll = transform.GetComponent<BoxCollider2D>();
-        Bounds colliderBounds = circle_coll.bounds;
+        box_coll = transform.GetComponent<BoxCollider2D>();
+        Bounds colliderBounds = box_coll.bounds;
         do
         {
             float randX = Random.Range(colliderBounds.min.x, colliderBounds.max.x);
@@ -56,9 +55,7 @@ public class routeScript : MonoBehaviour
         // every sphere sits at the origin.
         for(float t = 0; t < 1; t += 0.05f)
         {
-            Vector3 g = Bezier(t);
-            gizmosPositions = g;
-            Gizmos.DrawSphere(gizmosPositions, 1);
+            Gizmos.DrawSphere(Bezier(t), 1);
         }
     }
 
