@@ -23,11 +23,11 @@ public class AgentsControllScript : MonoBehaviour
 
     public GameObject player;
     private PlayerMoveScript player_scpt;
-    private SyncMoveAroundScript player_move_2;
+    private SyncMoveAroundScript player_sync_scpt;
 
     public GameObject otherBall;
     private BallMovimentScript ball_scpt;
-    private SyncMoveAroundScript ball_move_2;
+    private SyncMoveAroundScript ball_sync_scpt;
 
     public GameObject union;
     private BallMovimentScript union_scpt;
@@ -56,8 +56,8 @@ public class AgentsControllScript : MonoBehaviour
         ball_scpt = otherBall.GetComponent<BallMovimentScript>();
         union_scpt = union.GetComponent<BallMovimentScript>();
 
-        player_move_2 = player.GetComponent<SyncMoveAroundScript>();
-        ball_move_2 = otherBall.GetComponent<SyncMoveAroundScript>();
+        player_sync_scpt = player.GetComponent<SyncMoveAroundScript>();
+        ball_sync_scpt = otherBall.GetComponent<SyncMoveAroundScript>();
     }
 
     // Update is called once per frame
@@ -72,8 +72,8 @@ public class AgentsControllScript : MonoBehaviour
             // The normal scripts are turned off before the spin scripts are turned on, so only one
             // script moves each transform.
             ball_scpt.enabled = false;
-            player_move_2.enabled = true;
-            ball_move_2.enabled = true;
+            player_sync_scpt.enabled = true;
+            ball_sync_scpt.enabled = true;
 
             // coloca a camera numa posição segura
             playerCamera.transform.parent = safeCamera.transform;
@@ -87,10 +87,10 @@ public class AgentsControllScript : MonoBehaviour
             Vector3 dvector = Vector3.Cross((P2 - P1).normalized, Vector3.forward);
             Vector2 center = (P1 + P2) / 2 + new Vector2(dvector.x,dvector.y) * 1.0f;
 
-            player_move_2.center = center;
-            player_move_2.spin_vel = 250.0f;
-            ball_move_2.center = center;
-            ball_move_2.spin_vel = 250.0f;
+            player_sync_scpt.center = center;
+            player_sync_scpt.spin_vel = 250.0f;
+            ball_sync_scpt.center = center;
+            ball_sync_scpt.spin_vel = 250.0f;
 
             astats = AgentsStats.SPIN;
 
@@ -105,8 +105,8 @@ public class AgentsControllScript : MonoBehaviour
             if (Time.time-time < elapsed_time) { 
                 // The speed grows by 5 degrees per second on every frame, so faster frame rates
                 // spin up faster. At 60 fps it passes 3000 before the spin ends.
-                player_move_2.spin_vel += 5.0f;
-                ball_move_2.spin_vel += 5.0f;
+                player_sync_scpt.spin_vel += 5.0f;
+                ball_sync_scpt.spin_vel += 5.0f;
             }
             else
             {
@@ -116,8 +116,8 @@ public class AgentsControllScript : MonoBehaviour
                 // on the next frame.
                 player_scpt.coll.unir = false;
                 player_scpt.coll.start_time_proximidade = Time.time;
-                player_move_2.enabled = false;
-                ball_move_2.enabled = false;
+                player_sync_scpt.enabled = false;
+                ball_sync_scpt.enabled = false;
                 player_scpt.enabled = true;
                 ball_scpt.enabled = true;
                 Debug.Log("Soltou");
