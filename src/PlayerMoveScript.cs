@@ -18,8 +18,8 @@ public class PlayerMoveScript : MonoBehaviour
     {
         // Each axis is smoothed between -1 and 1. With both axes at 1, the step length is about
         // 1.41 times move_speed per second.
-        Vector3 tmp = new Vector3(Input.GetAxis("Horizontal"), Input.GetAxis("Vertical"), 0);
-        transform.position += tmp * move_speed * Time.deltaTime;
+        Vector3 direction = new Vector3(Input.GetAxis("Horizontal"), Input.GetAxis("Vertical"), 0);
+        transform.position += direction * move_speed * Time.deltaTime;
     }
 
     private void FixedUpdate()

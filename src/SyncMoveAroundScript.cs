@@ -16,6 +16,6 @@ public class SyncMoveAroundScript : MonoBehaviour
     {
         // The z axis keeps the orbit in the XY plane. The center is fixed until
         // AgentsControllScript sets it again.
-        transform.RotateAround(center, new Vector3(0.0f, 0.0f, 1.0f), spin_vel * Time.deltaTime);
+        transform.RotateAround(center, Vector3.forward, spin_vel * Time.deltaTime);
     }
 }
